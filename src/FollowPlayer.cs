@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class FollowPlayer : MonoBehaviour
+{
+    public Transform player;
+    public Vector3 temp;
+    void Start () 
+    {
+        player = GameObject.FindWithTag ("Player").transform;
+        temp = transform.position - player.position;
+    }
+    void FixedUpdate()
+    {
+        transform.position = new Vector3(transform.position.x, player.position.y, player.position.z) + new Vector3(0, temp.y, temp.z);
+    }
+}

@@ -1,10 +1,12 @@
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test starts the engine afresh, with no saved settings, and reads what it printed.</summary>
+/// <summary>Each test starts the example's first scene afresh, with no saved settings, drives it with the
+/// example's commands and reads what it printed.</summary>
 public abstract class Play
 {
     protected readonly StringWriter printed = new StringWriter();
@@ -13,11 +15,31 @@ public abstract class Play
     {
         Engine.Reset();
         PlayerPrefs.DeleteAll();
+        Screen.width = 1080;
+        Screen.height = 1920;
         Engine.Out = printed;
+        Scenes.Register();
     }
 
-    protected static void Frames(int n)
+    protected void Start(int seed = 1)
     {
-        for (int i = 0; i < n; i++) Engine.Frame();
+        Random.InitState(seed);
+        Engine.Load(Scenes.First);
     }
+
+    /// <summary>From the start to GamePlay, with the first rise over.</summary>
+    protected void StartGamePlay(int seed = 1)
+    {
+        Start(seed);
+        Do("frames 130", "click playButton", "frames 40");
+    }
+
+    protected static void Do(params string[] commands)
+    {
+        foreach (string command in commands) Commands.Run(command);
+    }
+
+    protected static void Frames(int n) => Do("frames " + n);
+
+    protected int Count(string line) => Regex.Matches(printed.ToString(), "^" + Regex.Escape(line) + "\r?$", RegexOptions.Multiline).Count;
 }

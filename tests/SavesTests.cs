@@ -6,13 +6,7 @@ public class SavesTests : Play
 {
     public SavesTests()
     {
-        Engine.AddScene("Saves", () =>
-        {
-            new GameObject("Coins", typeof(CoinController));
-            new GameObject("HighScore", typeof(HighScoreController));
-            new GameObject("Characters", typeof(CharacterSave));
-        });
-        Engine.Load("Saves");
+        Start();
         Frames(1);
     }
 

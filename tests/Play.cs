@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -27,11 +28,18 @@ public abstract class Play
         Engine.Load(Scenes.First);
     }
 
-    /// <summary>From the start to GamePlay, with the first rise over.</summary>
+    /// <summary>From the start to GamePlay, with the first rise over and the board settled.</summary>
     protected void StartGamePlay(int seed = 1)
     {
         Start(seed);
-        Do("frames 130", "click playButton", "frames 40");
+        Do("frames 130", "click playButton", "frames 60");
+    }
+
+    /// <summary>A swipe from the player to the target, in screen pixels.</summary>
+    protected static void Shoot(Vector2 target)
+    {
+        Vector2 player = Commands.OnScreen(C_Player.instance);
+        Do($"press {player.x} {player.y}", $"release {target.x} {target.y}");
     }
 
     protected static void Do(params string[] commands)

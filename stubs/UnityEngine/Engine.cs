@@ -41,6 +41,7 @@ namespace UnityEngine
             behaviours.Clear();
             doomed.Clear();
             routines.Clear();
+            Physics2D.Reset();
             activeScene = pendingScene = null;
             Time.timeScale = 1;
             Time.time = 0;
@@ -79,6 +80,7 @@ namespace UnityEngine
             if (Time.timeScale > 0)
             {
                 SendAll("FixedUpdate");
+                Physics2D.Step();
             }
             SendAll("Update");
             foreach (Routine r in routines.ToArray())

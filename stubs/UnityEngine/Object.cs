@@ -7,6 +7,8 @@ namespace UnityEngine
 {
     public class Object
     {
+        static int lastId;
+        internal readonly int id = ++lastId;
         internal bool destroyed;
         string objectName;
 

@@ -84,10 +84,12 @@ public class C_GamePlayController : MonoBehaviour {
         losePanel.SetActive(true);
     }
     void checkFullAdsOrUnityAds() {
-     
+        myAdController._AdController.ShowAD();
     }
 
     public void oneMoreLifeToAds(){
+        myAdController._AdController.ShowAD();
+        afterAdsFinish();
     }
     public void afterAdsFinish() {
         Time.timeScale = 1;

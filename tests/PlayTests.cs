@@ -151,18 +151,45 @@ public class PlayTests : Play
     {
         StartGamePlay();
         HighScoreController.instance.SetHSToDevice(1);
-        Transform line = GameObject.FindWithTag("DeadLine").transform;
-        Vector3 at = Game.enemies_group.InverseTransformPoint(line.position);
-        Game.SpawnEnemy(at);
-        Game.SpawnEnemy(at - new Vector3(0, 300, 0));
-        Frames(2);
-        Assert.DoesNotContain(Balls, b => b.transform.localPosition.y < at.y + 1);
+        float line = LoseAtTheDeadLine();
+        Assert.DoesNotContain(Balls, b => b.transform.localPosition.y < line + 1);
+        Assert.Contains("ShowAD", printed.ToString());
         Do("show");
         Assert.Equal(1, Count("panel losePanel"));
         Assert.Equal(1, Count($"text scoretextpanel: {Game.scoretextpanel.text}"));
         Assert.True(int.Parse(Game.scoretextpanel.text) > 1);
         Assert.Equal(1, Count($"text hstextpanel: {Game.scoretextpanel.text}"));
         Assert.Equal(int.Parse(Game.scoretextpanel.text), HighScoreController.instance.GetHSFromDevice());
+    }
+
+    /// <summary>Spawns a ball on the dead line and one below it, as new rows are spawned; answers the
+    /// line's height in Enemies_Group.</summary>
+    static float LoseAtTheDeadLine()
+    {
+        Vector3 at = Game.enemies_group.InverseTransformPoint(GameObject.FindWithTag("DeadLine").transform.position);
+        Game.SpawnEnemy(at);
+        Game.SpawnEnemy(at - new Vector3(0, 300, 0));
+        Frames(2);
+        return at.y;
+    }
+
+    [Fact]
+    public void ContinueShowsAnAdHidesTheLosePanelAndPlayGoesOn()
+    {
+        StartGamePlay();
+        LoseAtTheDeadLine();
+        Shoot(Commands.OnScreen(C_Player.instance) + new Vector2(0, 600));
+        Frames(2);
+        Assert.Empty(Shots);
+        int ads = Count("ShowAD");
+
+        Do("click continueButton", "frames 1", "show");
+        Assert.Equal(ads + 1, Count("ShowAD"));
+        Assert.Equal(0, Count("panel losePanel"));
+        Assert.False(Game.continueButton.activeSelf || Game.isPauseLose);
+        Shoot(Commands.OnScreen(C_Player.instance) + new Vector2(0, 600));
+        Frames(2);
+        Assert.Single(Shots);
     }
 
     [Fact]

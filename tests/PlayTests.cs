@@ -6,6 +6,7 @@ using Xunit;
 public class PlayTests : Play
 {
     const float Row = 150 * 23f / 27f;
+    static readonly string[] Colours = { "White", "Red", "Yellow", "Pink", "Green", "Blue" };
     static C_GamePlayController Game => C_GamePlayController.instance;
     static CloneBall[] Shots => Object.FindObjectsOfType<CloneBall>();
     static Enemy[] Balls => Object.FindObjectsOfType<Enemy>();
@@ -22,7 +23,7 @@ public class PlayTests : Play
         Do("frames 130", "click playButton", "frames 2");
         var rows = Balls.GroupBy(b => System.MathF.Round(b.transform.localPosition.y)).OrderByDescending(r => r.Key).Select(r => r.Count());
         Assert.Equal(new[] { 13, 12, 13 }, rows);
-        Assert.All(Balls, b => Assert.Contains(b.tag, new[] { "White", "Red", "Yellow", "Pink", "Green", "Blue" }));
+        Assert.All(Balls, b => Assert.Contains(b.tag, Colours));
         Assert.Equal(first, C_Player.instance.kindOfBall);
         Assert.Equal(second, C_NextBall.instance.kindOfBall);
 
@@ -87,7 +88,7 @@ public class PlayTests : Play
         Vector3 place = shot.transform.localPosition;
         Assert.Equal(8.5f * 150 - 140, place.y, 3);
         Assert.Equal(75, System.Math.Abs(place.x), 3);
-        Assert.Equal(new[] { "White", "Red", "Yellow", "Pink", "Green", "Blue" }[shot.kindOfBall - 1], shot.tag);
+        Assert.Equal(Colours[shot.kindOfBall - 1], shot.tag);
         Assert.Equal(1, C_Player.instance.countShot);
         Assert.False(Game.Run);
     }

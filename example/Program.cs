@@ -50,8 +50,7 @@ public static class Commands
     {
         Input.mousePosition = new Vector3(float.Parse(word[1]), float.Parse(word[2]), 0);
         Input.SetMouseButton(down);
-        C_Player player = UnityEngine.Object.FindObjectsOfType<C_Player>().FirstOrDefault();
-        if (player != null) handler(player);
+        if (C_Player.instance != null) handler(C_Player.instance);
     }
 
     /// <summary>Screen pixels, as press, drag and release take them.</summary>

@@ -70,8 +70,8 @@ public static class Scenes
         var player = playerObject.GetComponent<C_Player>();
         Make("Arrow", hand, 0, 0, typeof(Image), typeof(C_Arrow));
 
-        (next.image1, next.image2, next.image3, next.image4, next.image5, next.image6) = (colours[0], colours[1], colours[2], colours[3], colours[4], colours[5]);
-        (player.image1, player.image2, player.image3, player.image4, player.image5, player.image6) = (colours[0], colours[1], colours[2], colours[3], colours[4], colours[5]);
+        Paint(next, colours);
+        Paint(player, colours);
         player.shotSound = new AudioClip { name = "Shot" };
         player.clone = Ball("Player_Clone", prefabs, true, colours, pop, explosion);
         player.rect = (RectTransform)frame;
@@ -129,7 +129,7 @@ public static class Scenes
         Sensor("SensorRight", ball, 80, bottomRight, besideRight);
 
         dynamic script = fired ? ball.AddComponent<CloneBall>() : ball.AddComponent<Enemy>();
-        (script.image1, script.image2, script.image3, script.image4, script.image5, script.image6) = (colours[0], colours[1], colours[2], colours[3], colours[4], colours[5]);
+        Paint(script, colours);
         script.destroySound = pop;
         script.explosion = explosion;
         script.scan_Trigger = scan;
@@ -187,6 +187,10 @@ public static class Scenes
         canvas.transform.localScale = Vector3.one * 0.01f;
         return canvas.transform;
     }
+
+    /// <summary>Sets image1..image6 of C_NextBall, C_Player, Enemy or CloneBall to the colour sprites.</summary>
+    static void Paint(dynamic script, Sprite[] c) =>
+        (script.image1, script.image2, script.image3, script.image4, script.image5, script.image6) = (c[0], c[1], c[2], c[3], c[4], c[5]);
 
     static Sprite[] Colours() => Array.ConvertAll(new[] { "White", "Red", "Yellow", "Pink", "Green", "Blue" }, n => new Sprite { name = n });
 

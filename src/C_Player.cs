@@ -175,6 +175,7 @@ public class C_Player : MonoBehaviour {
             distance = Vector2.Distance(insPos,EndPos);
             direction = (EndPos - insPos);
             limitAngle = Vector2.Angle(direction, new Vector2(300, 0));
+            if (limitAngle <= 5 || limitAngle >= 175 || direction.y < 0) distance = 0;
         }
 
     }

@@ -43,12 +43,15 @@ public class PlayTests : Play
     }
 
     [Fact]
-    public void ASwipeFiresOneBallAtCappedSpeedAlongItAndAShortOneFiresNothing()
+    public void ASwipeFiresOneBallAtCappedSpeedAlongItAndAShortFlatOrDownwardOneFiresNothing()
     {
         StartGamePlay();
         Vector2 player = Commands.OnScreen(C_Player.instance);
-        Shoot(player + new Vector2(20, 20));
-        Frames(5);
+        foreach (Vector2 swipe in new[] { new Vector2(20, 20), new Vector2(400, 5), new Vector2(-200, -100) })
+        {
+            Shoot(player + swipe);
+            Frames(5);
+        }
         Assert.Empty(Shots);
 
         Shoot(player + new Vector2(300, 600));

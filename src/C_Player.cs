@@ -54,8 +54,8 @@ public class C_Player : MonoBehaviour {
     public Vector3 vec_temp;
     public bool DontDestroy;
     public float width;
-    System.Threading.Thread _t1;
-    System.Threading.Thread _t2;
+    System.Threading.Thread startNewTurnThread;
+    System.Threading.Thread downThread;
     void MakeInstance(){
 		if (instance == null) {
 			instance = this;
@@ -74,8 +74,8 @@ public class C_Player : MonoBehaviour {
         width = C_GamePlayController.instance.widthEnemy;
         vec_temp = new Vector3(rect.localPosition.x, rect.localPosition.y + width * 23f / 27f, rect.localPosition.z);
         insPos = transform.localPosition;
-        _t1 = new System.Threading.Thread(update_StartNewTurn);
-        _t2 = new System.Threading.Thread(down);
+        startNewTurnThread = new System.Threading.Thread(update_StartNewTurn);
+        downThread = new System.Threading.Thread(down);
     }
 	
 	void Update () {
@@ -90,7 +90,7 @@ public class C_Player : MonoBehaviour {
             tempscan = scan_Trigger.GetComponent<C_Scan>().scanchild;
         }
         if (isScan_Cloneball) {
-            if (isBallAlreadyModify ) scan1(); //scan rang
+            if (isBallAlreadyModify ) scanSameColour(); //scan rang
         }
         down();
         update_StartNewTurn();
@@ -221,8 +221,7 @@ public class C_Player : MonoBehaviour {
 
     IEnumerator Spawn(){
         isScan_Cloneball = false;
-        Object cloneNew;
-        cloneNew = Instantiate(clone, transform.position,transform.rotation,cloneballgroup.transform);
+        Instantiate(clone, transform.position,transform.rotation,cloneballgroup.transform);
         AudioSource.PlayClipAtPoint(shotSound, transform.position);
         yield return new WaitForSeconds(0.5f);
         NewTurn();
@@ -238,25 +237,25 @@ public class C_Player : MonoBehaviour {
 	public Vector2 takeDirection (){
 		return direction;
 	}
-   void scan1() {
-        bool a = false;
-        List<GameObject> bien1 = new List<GameObject>();
+   void scanSameColour() {
+        bool isDone = false;
+        List<GameObject> found = new List<GameObject>();
         if (tempscan.Count >= 2) {
-            while (!a) {
-                a = true;
-                foreach(GameObject k in bien1) {
+            while (!isDone) {
+                isDone = true;
+                foreach(GameObject k in found) {
                     if(!tempscan.Contains(k)) tempscan.Add(k);
                     
                 }
 
                 foreach(GameObject j in tempscan) {
-                    C_Scan children = j.GetComponentInChildren<C_Scan>();
-                    if(children.scanchild != null) {
-                        if(children.scanchild.Count >= 1) {
-                            foreach (GameObject f in children.scanchild) {
+                    C_Scan scan = j.GetComponentInChildren<C_Scan>();
+                    if(scan.scanchild != null) {
+                        if(scan.scanchild.Count >= 1) {
+                            foreach (GameObject f in scan.scanchild) {
                                 if (!tempscan.Contains(f)) {
-                                    a = false;
-                                    bien1.Add(f);
+                                    isDone = false;
+                                    found.Add(f);
                                     if (f.GetComponent<CloneBall>() != null) f.GetComponent<CloneBall>().allowScanTrigger = true;
                                     if (f.GetComponent<Enemy>() != null) f.GetComponent<Enemy>().allowScanTrigger = true;
                                 }
@@ -266,7 +265,7 @@ public class C_Player : MonoBehaviour {
                 }
             }
         }
-        if (tempscan.Count >= 3 && a) {
+        if (tempscan.Count >= 3 && isDone) {
             isTakeScanTrigger = false;
             for (int i = tempscan.Count-1; i >= 0; i--) {
                 if (tempscan[i].name == "Player_Clone(Clone)") {
@@ -281,11 +280,11 @@ public class C_Player : MonoBehaviour {
         }
         isScan_Cloneball = false;
         isBallAlreadyModify = false;
-        foreach (CloneBall i in FindObjectsOfType(typeof(CloneBall)) as CloneBall[]) {
-            i.allowScanTrigger = false;
+        foreach (CloneBall ball in FindObjectsOfType<CloneBall>()) {
+            ball.allowScanTrigger = false;
         }
-        foreach (Enemy i in FindObjectsOfType(typeof(Enemy)) as Enemy[]) {
-            i.allowScanTrigger = false;
+        foreach (Enemy enemy in FindObjectsOfType<Enemy>()) {
+            enemy.allowScanTrigger = false;
         }
         isWaitForTheBallDestroy = false;
     }
@@ -334,9 +333,9 @@ public class C_Player : MonoBehaviour {
         line.sortingOrder = 10;
     }
     float AngleBetweenVector2(Vector2 vec1, Vector2 vec2) {
-        Vector2 diference = vec2 - vec1;
+        Vector2 difference = vec2 - vec1;
         float sign = (vec2.y < vec1.y) ? -1.0f : 1.0f;
-        return Vector2.Angle(Vector2.right, diference) * sign;
+        return Vector2.Angle(Vector2.right, difference) * sign;
     }
     #endregion
 }

@@ -35,7 +35,7 @@ public class C_Scan : MonoBehaviour {
 
     public float countTime = 0.2f;
     /// <summary>
-    /// Set only by triggerstay_t2, and only for a fired ball. It is cleared only when the countdown
+    /// Set only by collectSameColour, and only for a fired ball. It is cleared only when the countdown
     /// expires, so once started the countdown keeps running.
     /// </summary>
     public bool isStart;
@@ -65,7 +65,7 @@ public class C_Scan : MonoBehaviour {
 
         }
         // Making a new list discards any serialized contents. Putting parent first means Contains
-        // in triggerstay_t2 never adds the ball itself as a match.
+        // in collectSameColour never adds the ball itself as a match.
         scanchild = new List<GameObject>();
         scanchild.Add(parent.gameObject);
     }
@@ -152,14 +152,14 @@ public class C_Scan : MonoBehaviour {
     void OnTriggerStay2D(Collider2D target) {
         // Runs the enter logic again every overlapping frame, so a slot cleared by some other
         // ball's exit is marked again while this trigger still covers it. The colour scan follows.
-        triggerstay_t1(target);
-        triggerstay_t2(target);
+        markTouchedSlots(target);
+        collectSameColour(target);
     }
 
     /// <summary>
     /// Same routing as OnTriggerEnter2D, repeated on every stay frame.
     /// </summary>
-    void triggerstay_t1(Collider2D target) {
+    void markTouchedSlots(Collider2D target) {
         if (parent.name == "Enemy(Clone)") {
             if (transform.parent != target.transform.parent) {
                 if (target.tag == "LeftEnemy") {
@@ -204,35 +204,32 @@ public class C_Scan : MonoBehaviour {
     }
 
 
-    void triggerstay_t2(Collider2D target) {
+    void collectSameColour(Collider2D target) {
 
 
         // Colours are gathered only while C_GamePlayController reports that no turn is in
         // progress.
         if (!C_GamePlayController.instance.isStartTurn) {
+            if (target.tag == parentTag) {
+                // Only a fired ball starts the countdown; grid enemies collect matches without
+                // timing.
+                if (parent.name == "Player_Clone(Clone)") {
 
-            if (!C_GamePlayController.instance.isStartTurn) {
-                if (target.tag == parentTag) {
-                    // Only a fired ball starts the countdown; grid enemies collect matches without
-                    // timing.
-                    if (parent.name == "Player_Clone(Clone)") {
+                    isStart = true;
 
-                        isStart = true;
+                }
 
+                // Contains keeps each object in the list once however many frames it overlaps.
+                // A newly found ball gets allowScanTrigger so its own scan trigger can extend
+                // the search.
+                if (!scanchild.Contains(target.gameObject)) {
+
+                    scanchild.Add(target.gameObject);
+                    if (target.GetComponent<CloneBall>() != null) {
+                        target.GetComponent<CloneBall>().allowScanTrigger = true;
                     }
-
-                    // Contains keeps each object in the list once however many frames it overlaps.
-                    // A newly found ball gets allowScanTrigger so its own scan trigger can extend
-                    // the search.
-                    if (!scanchild.Contains(target.gameObject)) {
-
-                        scanchild.Add(target.gameObject);
-                        if (target.GetComponent<CloneBall>() != null) {
-                            target.GetComponent<CloneBall>().allowScanTrigger = true;
-                        }
-                        if (target.GetComponent<Enemy>() != null) {
-                            target.GetComponent<Enemy>().allowScanTrigger = true;
-                        }
+                    if (target.GetComponent<Enemy>() != null) {
+                        target.GetComponent<Enemy>().allowScanTrigger = true;
                     }
                 }
             }

@@ -167,8 +167,7 @@ public class CloneBall : MonoBehaviour {
             if (target.tag == "LeftEnemy") {
 
                 // A slot already marked by another ball is taken, so this ball flies on past it.
-                bool ball = target.GetComponent<C_AvoidBottomLR>().isTouchBall;
-                if (ball == false) {
+                if (!target.GetComponent<C_AvoidBottomLR>().isTouchBall) {
                     // A kinematic trigger with zero direction stays where it is and stops bouncing
                     // off walls.
                     GetComponent<CircleCollider2D>().isTrigger = true;
@@ -229,8 +228,7 @@ public class CloneBall : MonoBehaviour {
 
                 }
             } else if (target.tag == "RightEnemy") {
-                bool ball = target.GetComponent<C_AvoidBottomLR>().isTouchBall;
-                if (ball == false) {
+                if (!target.GetComponent<C_AvoidBottomLR>().isTouchBall) {
 
 
                     GetComponent<CircleCollider2D>().isTrigger = true;
@@ -280,8 +278,7 @@ public class CloneBall : MonoBehaviour {
 
                 }
             } else if (target.tag == "RightBeside") {
-                bool ball = target.GetComponent<C_AvoidBesideLR>().isTouchBall;
-                if (ball == false) {
+                if (!target.GetComponent<C_AvoidBesideLR>().isTouchBall) {
                     // Beside slots are claimed before the move. Here the snap is one full width
                     // right at the same height, so (200,300) gives (300,300).
                     target.GetComponent<C_AvoidBesideLR>().isTouchBall = true;
@@ -337,8 +334,7 @@ public class CloneBall : MonoBehaviour {
 
                 }
             } else if (target.tag == "LeftBeside") {
-                bool ball = target.GetComponent<C_AvoidBesideLR>().isTouchBall;
-                if (ball == false) {
+                if (!target.GetComponent<C_AvoidBesideLR>().isTouchBall) {
                     GetComponent<CircleCollider2D>().isTrigger = true;
                     target.GetComponent<C_AvoidBesideLR>().isTouchBall = true;
                     direction = Vector2.zero;
@@ -604,7 +600,7 @@ public class CloneBall : MonoBehaviour {
 
 
         // The explosion is left unparented with no rotation and is removed after 2 seconds.
-        GameObject explodeObject = (GameObject) Instantiate(explosion, transform.position, Quaternion.Euler(new Vector3(0, 0, 0)));
+        GameObject explodeObject = Instantiate(explosion, transform.position, Quaternion.identity);
         Destroy(explodeObject, 2);
         C_GamePlayController.instance.score_int++;
         C_GamePlayController.instance.updateScoreToScreen();

@@ -185,7 +185,7 @@ public class Enemy : MonoBehaviour
         {
             besideRight.GetComponent<C_AvoidBesideLR>().isTouchBall = false;
         }
-        GameObject explode = Instantiate(explosion, transform.position, Quaternion.Euler(new Vector3(0,0,0)));
+        GameObject explode = Instantiate(explosion, transform.position, Quaternion.identity);
         Destroy(explode,2f);
         C_GamePlayController.instance.score_int++;
         C_GamePlayController.instance.updateScoreToScreen();

@@ -79,14 +79,6 @@ namespace UnityEngine
         public float x, y, z, w;
         public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
         public static Quaternion identity => new Quaternion(0, 0, 0, 1);
-
-        /// <summary>Degrees about z, then x, then y.</summary>
-        public static Quaternion Euler(Vector3 degrees)
-        {
-            Vector3 h = degrees * (MathF.PI / 360f);
-            float cx = MathF.Cos(h.x), sx = MathF.Sin(h.x), cy = MathF.Cos(h.y), sy = MathF.Sin(h.y), cz = MathF.Cos(h.z), sz = MathF.Sin(h.z);
-            return new Quaternion(cy * sx * cz + sy * cx * sz, sy * cx * cz - cy * sx * sz, cy * cx * sz - sy * sx * cz, cy * cx * cz + sy * sx * sz);
-        }
     }
 
     public struct Color

@@ -102,18 +102,17 @@ public class C_GamePlayController : MonoBehaviour {
         }
     }
     public void DeleteAll(){
-        foreach(Enemy i in FindObjectsOfType<Enemy>())
+        foreach(Enemy enemy in FindObjectsOfType<Enemy>())
         {
-			RectTransform childrectTransform = i.GetComponent<RectTransform> ();
-            if(childrectTransform.localPosition.y <= 590f + (currentline - 3 ) * widthEnemy * 23f / 27f) {                 i.isDestroy = true;
+            if(enemy.GetComponent<RectTransform> ().localPosition.y <= 590f + (currentline - 3 ) * widthEnemy * 23f / 27f) {
+                enemy.isDestroy = true;
             }
         }
-        foreach (CloneBall i in FindObjectsOfType<CloneBall>())
+        foreach (CloneBall ball in FindObjectsOfType<CloneBall>())
         {
-			RectTransform childrectTransform = i.GetComponent<RectTransform> ();
-			if(childrectTransform.localPosition.y <= 590f + (currentline - 3 ) * widthEnemy * 23f / 27f) { 
-            i.isDestroy = true;
-			}
+            if(ball.GetComponent<RectTransform> ().localPosition.y <= 590f + (currentline - 3 ) * widthEnemy * 23f / 27f) {
+                ball.isDestroy = true;
+            }
         }
     }
 	public void startTurn_AtStart(float NewY){
@@ -122,9 +121,7 @@ public class C_GamePlayController : MonoBehaviour {
         {
 			float newY = NewY + 8.5f;
             float X = i - 6 + turn;
-            Vector2 vec2;
-			vec2 = new Vector2(X*widthEnemy,newY*widthEnemy);
-            SpawnEnemy(vec2);
+            SpawnEnemy(new Vector2(X*widthEnemy,newY*widthEnemy));
 
         }
         if (turn == 0)
@@ -150,9 +147,7 @@ public class C_GamePlayController : MonoBehaviour {
 		{
 			float newY = NewY + 8.5f;
 			float X = i - 6 + turn;
-			Vector2 vec2;
-			vec2 = new Vector2(X*widthEnemy,newY*widthEnemy);
-			SpawnEnemy(vec2);
+			SpawnEnemy(new Vector2(X*widthEnemy,newY*widthEnemy));
 		}
         if (turn == 0)
         {
@@ -171,9 +166,8 @@ public class C_GamePlayController : MonoBehaviour {
     }
 
     public void SpawnEnemy(Vector2 pos){
-		GameObject enemy;
-		enemy = Instantiate (prefabs_Enemy);
-		enemy.transform.SetParent(enemies_group.transform);
+		GameObject enemy = Instantiate (prefabs_Enemy);
+		enemy.transform.SetParent(enemies_group);
 		enemy.transform.localPosition = pos;
 		enemy.transform.localRotation = Quaternion.identity;
 		float sizeEnemy = 1.16f;

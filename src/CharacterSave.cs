@@ -97,9 +97,9 @@ public class CharacterSave : MonoBehaviour
         return PlayerPrefs.GetInt (CR);
     }
 
-    public void SetCR (int level)
+    public void SetCR (int id)
     {
-        PlayerPrefs.SetInt (CR, level);
+        PlayerPrefs.SetInt (CR, id);
     }
     public int GetCR_Lock (int id)
     {

@@ -32,9 +32,9 @@ public class CoinController : MonoBehaviour
         return PlayerPrefs.GetInt (COIN);
     }
 
-    public void SetCoinToDevice (int level)
+    public void SetCoinToDevice (int coin)
     {
-        PlayerPrefs.SetInt (COIN, level);
+        PlayerPrefs.SetInt (COIN, coin);
     }
 
     public void AddCoinToDevice (int addon)
@@ -42,9 +42,9 @@ public class CoinController : MonoBehaviour
         PlayerPrefs.SetInt (COIN, PlayerPrefs.GetInt(COIN) + addon);
     }
 
-    public bool BuyCR(bool IsUnLook)
+    public bool BuyCR(bool isUnlocked)
     {
-        if(IsUnLook == false)
+        if(isUnlocked == false)
         {
             if(PlayerPrefs.GetInt(COIN) >= 200)
             {

@@ -13,7 +13,7 @@ public class FixBGWithCanvas : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		sizeBG = (float)Screen.width / (float)Screen.height;
+		sizeBG = (float)Screen.width / Screen.height;
 		if (sizeBG < 0.6f && sizeBG >= 0.55f) {
 			BG43.SetActive (false);
 			BG169.SetActive (true);

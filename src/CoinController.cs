@@ -42,9 +42,9 @@ public class CoinController : MonoBehaviour
         PlayerPrefs.SetInt (COIN, PlayerPrefs.GetInt(COIN) + addon);
     }
 
-    public bool BuyCR(bool isUnlocked)
+    public bool BuyCR(bool IsUnLook)
     {
-        if(isUnlocked == false)
+        if(IsUnLook == false)
         {
             if(PlayerPrefs.GetInt(COIN) >= 200)
             {

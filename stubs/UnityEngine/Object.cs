@@ -66,7 +66,6 @@ namespace UnityEngine
             foreach (Type t in types)
                 if (!typeof(Transform).IsAssignableFrom(t)) AddComponent(t);
         }
-        public GameObject() : this("New Game Object") { }
 
         public bool activeSelf => active;
         public bool activeInHierarchy => active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);

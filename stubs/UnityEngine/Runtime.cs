@@ -36,7 +36,6 @@ namespace UnityEngine
         public static void InitState(int seed) => random = new System.Random(seed);
         /// <summary>From min up to max, max left out.</summary>
         public static int Range(int min, int max) => min < max ? random.Next(min, max) : min;
-        public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
     }
 
     public static class PlayerPrefs
